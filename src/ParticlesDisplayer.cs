@@ -4,8 +4,14 @@ public class ParticlesDisplayer : MonoBehaviour {
 
 	public RectTransform imageTransform;
 
-	public void ResetPosition(){
+	private Vector3 startPosition;
 
+	void Awake(){
+		startPosition = imageTransform.position;
+	}
+
+	public void ResetPosition(){
+		imageTransform.position = startPosition;
 	}
 
 	public void MoveToPosition(Vector3 pos){

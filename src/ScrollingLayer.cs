@@ -18,6 +18,12 @@ public class ScrollingLayer : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		if (paused) {
+			return;
+		}
+		offset = mainRenderer.material.mainTextureOffset;
+		offset.x += startingSpeed * speedMultiplier * Time.deltaTime;
+		mainRenderer.material.mainTextureOffset = offset;
 	}
 
 	public void SetPauseState(bool state){
