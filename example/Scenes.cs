@@ -1,0 +1,157 @@
+// The scenes, built in code as Unity would build them from the scene files: each object with its
+// components and the fields that the scripts use, blank placeholder art and sounds named for what
+// they stand for, and the controls that each scene wires to its buttons.
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    public static void Register()
+    {
+        Add("MainMenu", MainMenu);
+        Add("ParentalScreen", () => { });
+    }
+
+    static void Add(string name, Action build)
+    {
+        Host.RegisterScene(name, () =>
+        {
+            Game.Controls.Clear();
+            build();
+        });
+    }
+
+    public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
+    public static Sprite Sprite(string name) { return new Sprite { name = name }; }
+    public static Texture Texture(string name) { return new Texture { name = name }; }
+
+    public static T[] Many<T>(int count, Func<int, T> make)
+    {
+        T[] items = new T[count];
+        for (int i = 0; i < count; i++) items[i] = make(i);
+        return items;
+    }
+
+    /// <summary>An object under parent (or a root), placed by its center in the parent's space.</summary>
+    public static GameObject Node(string name, Transform parent = null, float x = 0, float y = 0, float width = 0, float height = 0)
+    {
+        GameObject go = new GameObject(name);
+        RectTransform rect = (RectTransform)go.transform;
+        if (parent != null) rect.SetParent(parent);
+        rect.localPosition = new Vector3(x, y, 0);
+        rect.sizeDelta = new Vector2(width, height);
+        return go;
+    }
+
+    public static Text Label(string name, Transform parent, string text = "")
+    {
+        Text label = Node(name, parent).AddComponent<Text>();
+        label.text = text;
+        return label;
+    }
+
+    /// <summary>The overlay canvas, a screen-sized root centred on the screen, and the main camera.</summary>
+    public static Transform Canvas()
+    {
+        Node("Main Camera", null, 0, 0).AddComponent<Camera>().transform.localPosition = new Vector3(0, 0, -10);
+        return Node("Canvas", null, Screen.width / 2f, Screen.height / 2f, Screen.width, Screen.height).transform;
+    }
+
+    static void MainMenu()
+    {
+        Transform canvas = Canvas();
+        GameObject menu = Node("MainMenu", canvas);
+        menu.AddComponent<AudioSource>();
+        MainMenu mainMenu = menu.AddComponent<MainMenu>();
+        GameHelper helper = menu.AddComponent<GameHelper>();
+        mainMenu.soundTouch = Clip("touch");
+        mainMenu.arraySoundIdiomes = new[] { Clip("voice_english"), Clip("voice_spanish"), Clip("voice_portuguese") };
+        mainMenu.btnUsa = Node("English", canvas, -200, 400).AddComponent<RawImage>();
+        mainMenu.btnEs = Node("Spanish", canvas, 0, 400).AddComponent<RawImage>();
+        mainMenu.btnPt = Node("Portuguese", canvas, 200, 400).AddComponent<RawImage>();
+        mainMenu.btnUsa.texture = Texture("flag_usa");
+        mainMenu.btnEs.texture = Texture("flag_es");
+        mainMenu.btnPt.texture = Texture("flag_pt");
+        Transform games = Node("Games", canvas).transform;
+        for (int i = 1; i <= 12; i++) Node("Game" + i, games).AddComponent<RawImage>().texture = Texture("icon_game" + i);
+        mainMenu.btnDificultad = Node("Difficulty", canvas, 800, 400);
+        foreach (string level in new[] { "ImagenFacil", "ImagenMedio", "ImagenDificil" })
+            Node(level, mainMenu.btnDificultad.transform).AddComponent<RawImage>().texture = Texture(level);
+        Image parental = Node("Parental", canvas, -800, 400).AddComponent<Image>();
+        parental.sprite = Sprite("parental_ring");
+        parental.fillAmount = 0;
+        mainMenu.parentalImage = parental;
+        helper.txtRate = Label("Rate", canvas, "Rate");
+        helper.txtMoreGames = Label("MoreGames", canvas, "More games");
+        helper.txtShare = Label("Share", canvas, "Share");
+
+        mainMenu.diffultyScreen = Node("DifficultyScreen", canvas);
+        Transform screen = mainMenu.diffultyScreen.transform;
+        mainMenu.btnFacil = Node("Easy", screen, -300, 0);
+        mainMenu.btnMedio = Node("Medium", screen, 0, 0);
+        mainMenu.btnDificil = Node("Hard", screen, 300, 0);
+        foreach (GameObject button in new[] { mainMenu.btnFacil, mainMenu.btnMedio, mainMenu.btnDificil })
+        {
+            button.AddComponent<RawImage>().texture = Texture("level_" + button.name.ToLowerInvariant());
+            Node("disabled", button.transform).AddComponent<RawImage>().texture = Texture("disabled");
+        }
+        mainMenu.btnExitGame = Node("ExitGame", screen, 0, -300);
+        mainMenu.btnExitGame.AddComponent<RawImage>().texture = Texture("exit_game");
+
+        mainMenu.rateDialog = Node("RateDialog", canvas);
+        mainMenu.txtRateDialog = Label("Question", mainMenu.rateDialog.transform, "Your opinion is important, would you like to rate this app?");
+        mainMenu.txtRateYes = Label("Yes", mainMenu.rateDialog.transform, "Yes");
+        mainMenu.txtRateNo = Label("No", mainMenu.rateDialog.transform, "No");
+        mainMenu.rateDialog.SetActive(false);
+
+        helper.GDPRLayer = Node("GDPRLayer", canvas);
+        Label("Consent", helper.GDPRLayer.transform, "May we show personalised ads?");
+        helper.GDPRLayer.SetActive(false);
+
+        Game.Controls["game"] = arg => mainMenu.loadGame(Game.Arg(arg));
+        Game.Controls["lang"] = arg => mainMenu.selectLanguageWithSound(Game.Arg(arg));
+        Game.Controls["difficulty"] = arg => mainMenu.openDifficultyScreen(false);
+        Game.Controls["back"] = arg => mainMenu.openDifficultyScreen(true);
+        Game.Controls["level"] = arg => mainMenu.selectDifficulty(Game.Arg(arg));
+        Game.Controls["close"] = arg => mainMenu.closeDifficultyScreen();
+        Game.Controls["parental"] = arg => mainMenu.OnPointerDownParental();
+        Game.Controls["parental-up"] = arg => mainMenu.OnPointerUpParental();
+        Game.Controls["rate-yes"] = arg => mainMenu.openLinkRateAndClose();
+        Game.Controls["rate-no"] = arg => mainMenu.closeRateDialog();
+        Game.Controls["rate"] = arg => helper.openRate();
+        Game.Controls["more"] = arg => helper.openLinkBradevan();
+        Game.Controls["link"] = arg => helper.openLink(arg ?? throw new ArgumentException("link needs a URL"));
+        Game.Controls["share"] = arg => helper.shareGame();
+        Game.Controls["gdpr"] = arg => helper.openGDPRdialog();
+        Game.Controls["gdpr-yes"] = arg => helper.closeGDPRdialog(true);
+        Game.Controls["gdpr-no"] = arg => helper.closeGDPRdialog(false);
+    }
+
+    /// <summary>
+    /// The win layer that every game scene has: inactive until the game shows it, with WinScript,
+    /// OverlayParticles and its ParticlesPlayer, and the continue / exit / home controls.
+    /// </summary>
+    public static GameObject WinLayer(Transform canvas)
+    {
+        GameObject layer = Node("WinLayer", canvas);
+        layer.SetActive(false);
+        layer.AddComponent<AudioSource>();
+        WinScript win = layer.AddComponent<WinScript>();
+        ParticlesPlayer player = layer.AddComponent<ParticlesPlayer>();
+        layer.AddComponent<OverlayParticles>().particlesPlayer = player;
+        player.particles = Node("Particles", layer.transform).AddComponent<ParticleSystem>();
+        win.soundWin = Clip("win");
+        win.soundLose = Clip("lose");
+        win.textWin = Label("TextWin", layer.transform).gameObject;
+        win.menuExit = Node("MenuExit", layer.transform);
+        win.txtContinue = Label("Continue", win.menuExit.transform);
+        win.txtExit = Label("Exit", win.menuExit.transform);
+        Label("Home", win.menuExit.transform, "⌂");
+        win.menuExit.SetActive(false);
+        Game.Controls["continue"] = arg => win.clickContinue();
+        Game.Controls["exit"] = arg => win.returnToMainMenu();
+        Game.Controls["home"] = arg => win.returnToMainMenu();
+        return layer;
+    }
+}
