@@ -2,25 +2,34 @@
 // components and the fields that the scripts use, blank placeholder art and sounds named for what
 // they stand for, and the controls that each scene wires to its buttons.
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Scenes
 {
+    static readonly string[] names = {
+        "MainMenu", "ParentalScreen", "Game1_Piano", "Game2_Memory", "Game3_MazeTouch", "Game4_Paint", "Game5_Shapes",
+        "Game6_Mole", "Game7_MazeAccel", "Game8_Animals", "Game9_Relacionar", "Game10_Cloud", "Game11_Cup", "Game12_Dots"
+    };
+
+    /// <summary>Each scene is built by the method of this class that has its name.</summary>
     public static void Register()
     {
-        Add("MainMenu", MainMenu);
-        Add("ParentalScreen", () => { });
+        foreach (string name in names)
+        {
+            MethodInfo build = typeof(Scenes).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic);
+            if (build == null) continue;
+            Host.RegisterScene(name, () =>
+            {
+                Game.Controls.Clear();
+                build.Invoke(null, null);
+            });
+        }
     }
 
-    static void Add(string name, Action build)
-    {
-        Host.RegisterScene(name, () =>
-        {
-            Game.Controls.Clear();
-            build();
-        });
-    }
+    /// <summary>ParentalScreen has no scripts of this code: an empty scene.</summary>
+    static void ParentalScreen() { }
 
     public static AudioClip Clip(string name) { return new AudioClip { name = name }; }
     public static Sprite Sprite(string name) { return new Sprite { name = name }; }
