@@ -1,9 +1,13 @@
+using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class MainMenuTests
 {
+    static bool Active(string path) { return Play.Find(path).activeSelf; }
+
     [Fact]
     public void LanguagePlaysItsVoiceHighlightsItsFlagAndIsRestored()
     {
@@ -13,7 +17,137 @@ public class MainMenuTests
         Assert.Equal(1f, Play.Find("Canvas/Spanish").GetComponent<RawImage>().color.a);
         Assert.Equal(80 / 255f, Play.Find("Canvas/English").GetComponent<RawImage>().color.a, 3);
         Assert.Equal(2, PlayerPrefs.GetInt("LANGUAGE"));
-        Play.Run("tap game 2", "tap game 99");
+        Play.Restart();
         Assert.Equal(2, GameHelper.IDIOMA);
+        Assert.Equal(1f, Play.Find("Canvas/Spanish").GetComponent<RawImage>().color.a);
+        Assert.Equal("Puntuar", Play.Find("Canvas/Rate").GetComponent<Text>().text);
+        Assert.Equal("Compartir", Play.Find("Canvas/Share").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void RateDialogTextsFollowTheSystemLanguage()
+    {
+        string lang = Environment.GetEnvironmentVariable("LANG");
+        Environment.SetEnvironmentVariable("LANG", "es_ES.UTF-8");
+        try
+        {
+            Play.Start();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LANG", lang);
+        }
+        Assert.Equal("Si", Play.Find("Canvas/RateDialog/Yes").GetComponent<Text>().text);
+        Assert.Equal(1, GameHelper.IDIOMA);
+    }
+
+    [Fact]
+    public void DifficultyMarksTheLevelAndClosesOnTheLevelInForce()
+    {
+        Play.Start();
+        Play.Run("tap difficulty");
+        Assert.True(Active("Canvas/DifficultyScreen"));
+        Assert.False(Active("Canvas/DifficultyScreen/ExitGame"));
+        Play.Run("tap level 2");
+        Assert.Equal(1f, Play.Find("Canvas/DifficultyScreen/Medium").transform.localScale.x);
+        Assert.Equal(0.9f, Play.Find("Canvas/DifficultyScreen/Easy").transform.localScale.x);
+        Assert.False(Active("Canvas/DifficultyScreen/Medium/disabled"));
+        Assert.True(Active("Canvas/DifficultyScreen/Hard/disabled"));
+        Assert.True(Active("Canvas/Difficulty/ImagenMedio"));
+        Assert.False(Active("Canvas/Difficulty/ImagenFacil"));
+        Assert.Equal(2, PlayerPrefs.GetInt("DIFICULTAD"));
+        Assert.True(Active("Canvas/DifficultyScreen"));
+        Play.Clear();
+        Play.Run("tap level 2");
+        Assert.False(Active("Canvas/DifficultyScreen"));
+        Assert.Contains("[analytics] diff_2 level=diff_2", Play.Log);
+        Play.Run("tap back");
+        Assert.True(Active("Canvas/DifficultyScreen/ExitGame"));
+    }
+
+    [Theory]
+    [InlineData(1, "Game1_Piano", 0)]
+    [InlineData(3, "Game3_MazeTouch", 0)]
+    [InlineData(7, "Game7_MazeAccel", 1)]
+    [InlineData(12, "Game12_Dots", 0)]
+    public void LaunchLogsTheGameAndLoadsItsScene(int game, string scene, int control)
+    {
+        Play.Start();
+        GameHelper.GAME_CONTROL = 1 - control;
+        Play.Run("tap game " + game);
+        Assert.Contains("[sound] touch\n[analytics] " + scene + " level=" + scene + "\n[scene] " + scene, Play.Log.Replace("\r", ""));
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Assert.Equal(control, GameHelper.GAME_CONTROL);
+    }
+
+    [Fact]
+    public void RateDialogOpensOnAMultipleOfFifteen()
+    {
+        Play.Start();
+        Assert.False(Active("Canvas/RateDialog"));
+        PlayerPrefs.SetInt("RATE_COUNT", 15);
+        Play.Restart();
+        Play.Run("tap rate-yes");
+        Assert.Contains("[url] market://details?id=com.bradevan.gamekidsfree", Play.Log);
+        Assert.False(Active("Canvas/RateDialog"));
+        PlayerPrefs.SetInt("RATE_COUNT", 30);
+        Play.Restart();
+        Play.Run("tap rate-no");
+        Assert.False(Active("Canvas/RateDialog"));
+        Play.Restart();
+        Assert.False(Active("Canvas/RateDialog"));
+    }
+
+    [Fact]
+    public void ParentalGateFillsWhileHeldAndOpensOnRelease()
+    {
+        Play.Start();
+        Play.Run("tap parental", "wait 1.23");
+        Assert.Equal(0.5f, Play.Find("Canvas/Parental").GetComponent<Image>().fillAmount, 2);
+        Play.Run("tap parental-up");
+        Assert.Contains("[analytics] Kids_parentalScreen", Play.Log);
+        Assert.Equal("ParentalScreen", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ConsentIsAskedOnceAndARefusalAsksForNonPersonalisedAds()
+    {
+        Play.Start();
+        Assert.False(Active("Canvas/GDPRLayer"));
+        PlayerPrefs.SetInt("GDPR_ACCEPTED", 2);
+        Play.Restart();
+        Assert.True(Active("Canvas/GDPRLayer"));
+        Play.Run("tap gdpr-no");
+        Assert.Equal(0, PlayerPrefs.GetInt("GDPR_ACCEPTED"));
+        Assert.False(Active("Canvas/GDPRLayer"));
+        GameHelper.RequestInterstitial();
+        Assert.Contains("[ads] request interstitial YOUR_AD_UNIT_ID npa=1", Play.Log);
+        Play.Run("tap gdpr", "tap gdpr-yes");
+        Assert.Equal(1, PlayerPrefs.GetInt("GDPR_ACCEPTED"));
+        Assert.DoesNotContain("[ads] initialize", Play.Log);
+    }
+
+    [Fact]
+    public void LinksOpenAndShareSendsTheIntent()
+    {
+        Play.Start();
+        Play.Run("tap rate", "tap more", "tap link https://example.org/kids", "tap share");
+        Assert.Contains("[url] market://details?id=com.bradevan.gamekidsfree", Play.Log);
+        Assert.Contains("[url] market://search?q=pub:bradeVan", Play.Log);
+        Assert.Contains("[url] https://example.org/kids", Play.Log);
+        Assert.Contains("activity.startActivity(android.content.Intent() { setAction(\"android.content.Intent.ACTION_SEND\"); "
+            + "putExtra(\"android.content.Intent.EXTRA_TITLE\", \"GameKids\"); ", Play.Log);
+        Assert.Contains("\"bradeVan games\"); setType(\"text/plain\") })", Play.Log);
+    }
+
+    [Fact]
+    public void WrongCommandsSayWhatIsWrongAndTheLoopGoesOn()
+    {
+        Play.Start();
+        Play.Run("jump", "tap nothing", "tap lang x", "tap lang 3");
+        Assert.Contains("! unknown command 'jump'", Play.Log);
+        Assert.Contains("! no control 'nothing' in MainMenu", Play.Log);
+        Assert.Contains("! this control needs a number", Play.Log);
+        Assert.Contains("[sound] voice_portuguese", Play.Log);
     }
 }

@@ -25,6 +25,13 @@ public static class Play
         Clear();
     }
 
+    /// <summary>The next start of the main menu in the same run.</summary>
+    public static void Restart()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
+        Game.Run("wait 0.04");
+    }
+
     /// <summary>Runs typed commands, one a line.</summary>
     public static void Run(params string[] commands)
     {
