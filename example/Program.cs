@@ -32,9 +32,7 @@ public static class Game
     /// <summary>One frame; when it loads a scene, the new scene's first frame too, so it has started.</summary>
     static void Step()
     {
-        string scene = SceneManager.GetActiveScene().name;
-        Host.Frame();
-        if (SceneManager.GetActiveScene().name != scene) Host.Frame();
+        if (Host.Frame()) Host.Frame();
     }
 
     /// <summary>Runs one command; false on quit.</summary>

@@ -134,8 +134,8 @@ public class Game2_Memory : MonoBehaviour {
 		// Pairs are matched by texture name, so two textures sharing a name count as a match.
 		posTapa [numTouch] = numCarta;
 
-		// Tapping the same card twice in one turn is ignored, leaving numTouch unchanged.
-		if (posTapa [0] == posTapa [1]) {
+		// A turn's second tap on its first card is ignored, leaving numTouch unchanged.
+		if (numTouch == 1 && posTapa [0] == posTapa [1]) {
 			print ("toca una carta diferente... ");
 			return;
 		}

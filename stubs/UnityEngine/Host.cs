@@ -35,7 +35,8 @@ namespace UnityEngine
             touches.Add(new Touch { position = position, fingerId = fingerId, phase = phase });
         }
 
-        public static void Frame()
+        /// <summary>One frame; true when it ended by loading a scene.</summary>
+        public static bool Frame()
         {
             Engine.frameCount++;
             Engine.time = Engine.frameCount * (double)Time.deltaTime;
@@ -56,7 +57,7 @@ namespace UnityEngine
             Engine.RunDestroys();
             UI.GridLayoutGroup.LayoutAll();
             touches.Clear();
-            if (pendingScene != null) LoadPending();
+            return pendingScene != null && LoadPending();
         }
 
         static void Call(string message)
@@ -71,14 +72,14 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds / Time.deltaTime); i > 0; i--) Frame();
         }
 
-        static void LoadPending()
+        static bool LoadPending()
         {
             string name = pendingScene;
             pendingScene = null;
             if (!builders.TryGetValue(name, out Action builder))
             {
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
-                return;
+                return false;
             }
             foreach (GameObject root in Engine.roots.ToArray()) Engine.DestroyNow(root);
             Engine.coroutines.Clear();
@@ -97,6 +98,7 @@ namespace UnityEngine
                 Engine.building = false;
             }
             foreach (GameObject root in Engine.roots.ToArray()) Engine.Sync(root);
+            return true;
         }
     }
 
