@@ -1,0 +1,96 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ScenesA2Tests
+{
+    static Image Img(string path) { return Play.Find("Canvas/" + path).GetComponent<Image>(); }
+
+    [Fact]
+    public void PaintSavesAPngIntoTheGalleryOnceAndSaysOk()
+    {
+        Play.Start();
+        Play.Run("wait 0.02", "tap game 4");
+        Game.Controls["save"](null);
+        Play.Run("tap save");
+        string file = Regex.Match(Play.Log, "path_final: (.*)").Groups[1].Value;
+        Assert.Matches(@"^/mnt/sdcard/DCIM/bradeVan/picture_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", file);
+        byte[] png = File.ReadAllBytes(file);
+        File.Delete(file);
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
+        Assert.Single(Regex.Matches(Play.Log, "sendBroadcast"));
+        Assert.Contains("[android] activity.sendBroadcast(android.content.Intent(\"android.intent.action.MEDIA_SCANNER_SCAN_FILE\", android.net.Uri(\"file://" + file + "\")))", Play.Log);
+        Assert.Equal("Ok!", Play.Find("Canvas/LoadingLayer/Text").GetComponent<Text>().text);
+        Play.Run("wait 1.4");
+        Assert.True(Play.Find("Canvas/LoadingLayer").activeSelf);
+        Play.Run("wait 0.2");
+        Assert.False(Play.Find("Canvas/LoadingLayer").activeSelf);
+    }
+
+    [Fact]
+    public void ShapesMissWobblesHitGrowsAndNineHitsWin()
+    {
+        Play.Start();
+        Play.Run("wait 0.02", "tap game 5", "wait 1");
+        for (int round = 0; round < 9; round++)
+        {
+            string shape = Img("selectedElement").sprite.name + "_silhouette";
+            int slot = Enumerable.Range(1, 9).First(n => Img("touch_list/" + n).sprite.name == shape);
+            if (round == 0)
+            {
+                Transform wrong = Play.Find("Canvas/touch_list/" + (slot % 9 + 1)).transform;
+                Play.Run("tap shape " + wrong.name, "wait 0.1");
+                Assert.Contains("[sound] shape_miss", Play.Log);
+                Assert.NotEqual(0, wrong.rotation.z, 2);
+                Play.Run("wait 1");
+                Assert.Equal(Quaternion.identity, wrong.rotation);
+            }
+            Play.Clear();
+            Play.Run("tap shape " + slot, "wait 0.5");
+            Assert.InRange(Play.Find("Canvas/touch_list/" + slot).transform.localScale.x, 1.45f, 1.5f);
+            Play.Run("wait 2.6");
+            Assert.StartsWith(round < 8 ? "[sound] shape_hit\n[sound] shape_in\n" : "YOU WIN\n[sound] complete\n", Play.Log);
+            Assert.False(Play.Find("Canvas/touch_list/" + slot).activeSelf);
+            Play.Run("wait 1");
+        }
+        Assert.True(Play.Find("Canvas/WinLayer").activeSelf);
+    }
+
+    static int RisenMole()
+    {
+        for (int frame = 0; frame < 200; frame++, Play.Run("wait 0.02"))
+            for (int n = 1; n <= 9; n++)
+                if (Play.Find("Canvas/Holes/" + n + "/topo").activeSelf) return n;
+        throw new System.Exception("no mole rose");
+    }
+
+    [Fact]
+    public void MoleHitsFillTheBarMissesDrainItAndAFullBarWins()
+    {
+        Play.Start(difficulty: 2);
+        Play.Run("wait 0.02", "tap game 6");
+        Image bar = Img("progress_bar");
+        Assert.Equal(0, bar.fillAmount);
+        int n = RisenMole();
+        Play.Run("tap mole " + n);
+        Assert.Contains("[sound] mole_hit", Play.Log);
+        Assert.True(Play.Find("Canvas/Holes/" + n + "/topotouch").activeSelf);
+        Assert.Equal(0.07f, bar.fillAmount, 3);
+        bar.fillAmount = 0.5f;
+        Play.Run("wait 5");
+        float lost = (0.5f - bar.fillAmount) / 0.1f;
+        Assert.True(lost >= 1 && System.Math.Abs(lost - System.MathF.Round(lost)) < 0.01f, "lost " + lost);
+        bar.fillAmount = 0.95f;
+        n = RisenMole();
+        Play.Clear();
+        Play.Run("tap mole " + n, "wait 2");
+        Assert.Contains("[sound] mole_hit\n[sound] complete\n", Play.Log);
+        Assert.True(Play.Find("Canvas/WinLayer").activeSelf);
+        Play.Clear();
+        Play.Run("wait 3");
+        Assert.DoesNotContain("mole_up", Play.Log);
+    }
+}
