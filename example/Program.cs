@@ -26,11 +26,9 @@ public static class Game
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        // The load happens at the end of the first frame, so the second is the scene's first even
-        // when the active scene already was MainMenu (a test's restart).
-        Host.Frame();
-        Host.Frame();
+        Step();
     }
+
 
     /// <summary>One frame; when it loads a scene, the new scene's first frame too, so it has started.</summary>
     static void Step()
