@@ -66,14 +66,14 @@ public class MainMenuTests
     }
 
     [Theory]
-    [InlineData(1, "Game1_Piano", 0)]
+    [InlineData(1, "Game1_Piano", 5)]
     [InlineData(3, "Game3_MazeTouch", 0)]
     [InlineData(7, "Game7_MazeAccel", 1)]
-    [InlineData(12, "Game12_Dots", 0)]
+    [InlineData(12, "Game12_Dots", 5)]
     public void LaunchLogsTheGameAndLoadsItsScene(int game, string scene, int control)
     {
         Play.Start();
-        GameHelper.GAME_CONTROL = 1 - control;
+        GameHelper.GAME_CONTROL = 5;
         Play.Run("tap game " + game);
         Assert.Contains("[sound] touch\n[analytics] " + scene + " level=" + scene + "\n[scene] " + scene, Play.Log.Replace("\r", ""));
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
