@@ -32,9 +32,10 @@ public static class Game
     /// <summary>One frame; when it loads a scene, the new scene's first frame too, so it has started.</summary>
     static void Step()
     {
-        string scene = SceneManager.GetActiveScene().name;
+        GameObject[] before = SceneManager.GetActiveScene().GetRootGameObjects();
         Host.Frame();
-        if (SceneManager.GetActiveScene().name != scene) Host.Frame();
+        // A load, of the same scene too, replaces every root.
+        if (!before.Any(SceneManager.GetActiveScene().GetRootGameObjects().Contains)) Host.Frame();
     }
 
     /// <summary>Runs one command; false on quit.</summary>

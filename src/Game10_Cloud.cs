@@ -177,7 +177,7 @@ public class Game10_Cloud: MonoBehaviour {
                 // i%6 makes clouds 6 to 11 repeat the pictures and names of clouds 0 to 5. The
                 // first set must hold at least 6 sprites.
                 clouds[i].GetComponent<Image>().sprite = arr[0][i%6];
-                clouds[i].gameObject.name = (""+(i+1));
+                clouds[i].gameObject.name = (""+(i%6+1));
             }
         }
 

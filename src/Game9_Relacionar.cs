@@ -165,11 +165,11 @@ public class Game9_Relacionar : MonoBehaviour {
                     lineRenderer[ACIERTOS].SetPosition(0, posWorld);
                     // The first touch puts both ends on the piece; a touch on the other side
                     // closes the line and is checked.
-                    if (puntsLineRenderer[ACIERTOS] == -1)
+                    if (puntsLineRenderer[ACIERTOS] == -1) {
                         lineRenderer[ACIERTOS].SetPosition(1, posWorld);
-                    else
+                        puntsLineRenderer[ACIERTOS] = 1;
+                    } else
                         comprobarAcierto();
-                    puntsLineRenderer[ACIERTOS] = 1;
                     update = true;
 
                 }
@@ -189,11 +189,11 @@ public class Game9_Relacionar : MonoBehaviour {
                     posWorld = new Vector3(posWorld.x, posWorld.y, 0);
                     lineRenderer[ACIERTOS].SetPosition(1, posWorld);
 
-                    if (puntsLineRenderer[ACIERTOS] == -1)
+                    if (puntsLineRenderer[ACIERTOS] == -1) {
                         lineRenderer[ACIERTOS].SetPosition(0, posWorld);
-                    else
+                        puntsLineRenderer[ACIERTOS] = 0;
+                    } else
                         comprobarAcierto();
-                    puntsLineRenderer[ACIERTOS] = 0;
                     update = true;
                 }
             }

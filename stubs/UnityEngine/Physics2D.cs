@@ -17,6 +17,8 @@ namespace UnityEngine
         {
             get
             {
+                // As in Unity: empty when the collider is disabled or its object inactive.
+                if (!enabled || !gameObject.activeInHierarchy) return new Bounds();
                 Vector3 scale = transform.lossyScale;
                 Vector3 center = transform.position + Vector3.Scale(scale, offset);
                 Vector2 localSize = LocalSize;
