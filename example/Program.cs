@@ -26,7 +26,9 @@ public static class Game
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        Step();
+        // Two frames, not Step: a restart from MainMenu keeps the scene's name.
+        Host.Frame();
+        Host.Frame();
     }
 
     /// <summary>One frame; when it loads a scene, the new scene's first frame too, so it has started.</summary>

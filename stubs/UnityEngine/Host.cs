@@ -39,7 +39,8 @@ namespace UnityEngine
         {
             Engine.frameCount++;
             Engine.time = Engine.frameCount * (double)Time.deltaTime;
-            foreach (MonoBehaviour behaviour in Engine.starts.ToArray())
+            // Behaviours made by a Start (e.g. instantiated) start in the same frame, as in Unity.
+            while (Engine.starts.Exists(b => b.live)) foreach (MonoBehaviour behaviour in Engine.starts.ToArray())
             {
                 if (!behaviour.live) continue;
                 Engine.starts.Remove(behaviour);
