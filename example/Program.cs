@@ -26,7 +26,9 @@ public static class Game
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        Step();
+        // Two frames, not Step: a restart from MainMenu keeps the scene's name.
+        Host.Frame();
+        Host.Frame();
     }
 
 
