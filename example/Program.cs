@@ -26,9 +26,7 @@ public static class Game
     {
         Scenes.Register();
         SceneManager.LoadScene("MainMenu");
-        // Two frames, not Step: a restart from MainMenu keeps the scene's name.
-        Host.Frame();
-        Host.Frame();
+        Step();
     }
 
 
