@@ -22,7 +22,6 @@ public static partial class Scenes
         game.soundComplete = Clip("complete");
         game.board = Node("Board", canvas, 0, -100, 1400, 700);
         game.touch_list = Node("TouchList", game.board.transform);
-        // Slot i (child "i+1") is what `animal i` taps: onClickElement takes the slot index 0..9.
         for (int i = 0; i < 10; i++)
             Node("animal", Node("" + (i + 1), game.touch_list.transform, -560 + 280 * (i % 5), 160 - 320 * (i / 5), 250, 250).transform).AddComponent<RawImage>();
         game.element_text = Label("Name", canvas);
@@ -30,7 +29,8 @@ public static partial class Scenes
         game.element_sound = Node("Sound", canvas, 300, 420);
         game.element_sound.AddComponent<RawImage>().texture = Texture("speaker");
         game.WinLayer = WinLayer(canvas);
-        Game.Controls["animal"] = arg => game.onClickElement(Game.Arg(arg));
+        // animal N (1..10): the slot named N, which onClickElement takes as index N - 1
+        Game.Controls["animal"] = arg => game.onClickElement(Game.Arg(arg) - 1);
         Game.Controls["name"] = arg => game.onClickPlayName();
         Game.Controls["sound"] = arg =>
         {

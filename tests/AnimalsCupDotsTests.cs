@@ -18,8 +18,8 @@ public class AnimalsCupDotsTests
             Assert.Contains((Play.Find("Canvas/Sound").activeSelf ? "[sound] sound_" : "[sound] name_en_") + name, Play.Log);
             int slot = Enumerable.Range(0, 10).Single(i => list.Find("" + (i + 1) + "/animal").GetComponent<RawImage>().texture.name == "animal_" + name);
             Play.Clear();
-            if (round == 0) Play.Run("tap animal " + (slot + 1) % 10);
-            Play.Run("tap animal " + slot, "wait 2");
+            if (round == 0) Play.Run("tap animal " + ((slot + 1) % 10 + 1));
+            Play.Run("tap animal " + (slot + 1), "wait 2");
             Assert.Contains(round == 0 ? "[sound] miss" : "", Play.Log);
             Assert.Contains(round < 9 ? "[sound] hit" : "[sound] complete", Play.Log);
             Assert.False(list.Find("" + (slot + 1)).gameObject.activeSelf);
