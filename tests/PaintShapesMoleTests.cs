@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class ScenesA2Tests
+public class PaintShapesMoleTests
 {
     static Image Img(string path) { return Play.Find("Canvas/" + path).GetComponent<Image>(); }
 
@@ -13,7 +13,7 @@ public class ScenesA2Tests
     public void PaintSavesAPngIntoTheGalleryOnceAndSaysOk()
     {
         Play.Start();
-        Play.Run("wait 0.02", "tap game 4");
+        Play.Run("tap game 4");
         Game.Controls["save"](null);
         Play.Run("tap save");
         string file = Regex.Match(Play.Log, "path_final: (.*)").Groups[1].Value;
@@ -34,7 +34,7 @@ public class ScenesA2Tests
     public void ShapesMissWobblesHitGrowsAndNineHitsWin()
     {
         Play.Start();
-        Play.Run("wait 0.02", "tap game 5", "wait 1");
+        Play.Run("tap game 5", "wait 1");
         for (int round = 0; round < 9; round++)
         {
             string shape = Img("selectedElement").sprite.name + "_silhouette";
@@ -71,7 +71,7 @@ public class ScenesA2Tests
     public void MoleHitsFillTheBarMissesDrainItAndAFullBarWins()
     {
         Play.Start(difficulty: 2);
-        Play.Run("wait 0.02", "tap game 6");
+        Play.Run("tap game 6");
         Image bar = Img("progress_bar");
         Assert.Equal(0, bar.fillAmount);
         int n = RisenMole();

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SceneA1Tests
+public class PianoMemoryWinTests
 {
     static string[] Cards()
     {
