@@ -41,12 +41,15 @@ namespace UnityEngine
             Engine.frameCount++;
             Engine.time = Engine.frameCount * (double)Time.deltaTime;
             // Behaviours made by a Start (e.g. instantiated) start in the same frame, as in Unity.
-            while (Engine.starts.Exists(b => b.live)) foreach (MonoBehaviour behaviour in Engine.starts.ToArray())
+            while (Engine.starts.Exists(b => b.live))
             {
-                if (!behaviour.live) continue;
-                Engine.starts.Remove(behaviour);
-                behaviour.started = true;
-                Engine.Send(behaviour, "Start");
+                foreach (MonoBehaviour behaviour in Engine.starts.ToArray())
+                {
+                    if (!behaviour.live) continue;
+                    Engine.starts.Remove(behaviour);
+                    behaviour.started = true;
+                    Engine.Send(behaviour, "Start");
+                }
             }
             Engine.starts.RemoveAll(b => b.destroyed);
             Call("FixedUpdate");
