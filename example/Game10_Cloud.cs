@@ -41,9 +41,7 @@ public static partial class Scenes
         script.imgClouds6 = Set(6);
         script.imgClouds7 = Set(7);
         script.imgClouds8 = Set(8);
-        script.progress_bar = Node("Progress", canvas, 0, 500, 800, 40).AddComponent<Image>();
-        script.progress_bar.sprite = Sprite("progress_bar");
-        script.progress_bar.fillAmount = 0;
+        script.progress_bar = ProgressBar(canvas, "Progress");
         script.soundTouch = Clip("touch");
         script.soundAcierto = Clip("hit");
         script.soundFallo = Clip("miss");

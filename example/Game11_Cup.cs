@@ -23,9 +23,7 @@ public static partial class Scenes
             Node("Cup", cup.transform, 0, 0, 300, 300).AddComponent<Image>().sprite = Sprite("cup");
             return cup;
         });
-        game.progress_bar = Node("ProgressBar", canvas, 0, 450, 800, 60).AddComponent<Image>();
-        game.progress_bar.sprite = Sprite("progress_bar");
-        game.progress_bar.fillAmount = 0;
+        game.progress_bar = ProgressBar(canvas, "ProgressBar");
         game.dontTouch = Node("DontTouch", canvas, 0, 0, Screen.width, Screen.height);
         game.WinLayer = WinLayer(canvas);
         // The overlay takes every tap while it is up.

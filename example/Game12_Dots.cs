@@ -33,9 +33,7 @@ public static partial class Scenes
         game._imatges = Many(levels.Length, i => Sprite("picture" + (i + 1)));
         game._imatgesSordos = Many(levels.Length, i => Sprite("outline" + (i + 1)));
         game.soundComplete = Clip("complete");
-        game.progress = Node("Progress", canvas, 0, 480, 800, 60).AddComponent<Image>();
-        game.progress.sprite = Sprite("progress_bar");
-        game.progress.fillAmount = 0;
+        game.progress = ProgressBar(canvas, "Progress");
         game.board = Node("Board", canvas, 0, -40, 900, 900).transform;
         game.imatgeSordo = Node("Outline", game.board).AddComponent<Image>();
         game.imatge = Node("Picture", game.board).AddComponent<Image>();

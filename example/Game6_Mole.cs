@@ -13,9 +13,7 @@ public static partial class Scenes
         mole.soundIsir = Clip("mole_up");
         mole.soundColp = Clip("mole_hit");
         mole.soundComplete = Clip("complete");
-        mole.progress_bar = Node("progress_bar", canvas, 0, 470, 1200, 60).AddComponent<Image>();
-        mole.progress_bar.sprite = Sprite("progress_bar");
-        mole.progress_bar.fillAmount = 0;
+        mole.progress_bar = ProgressBar(canvas, "progress_bar");
         Transform holes = Node("Holes", canvas, 0, -60, 1200, 900).transform;
         mole.topos = Many(9, i =>
         {

@@ -15,9 +15,7 @@ public static partial class Scenes
         script._imatges = Many(57, i => Sprite("picture" + (i + 1)));
         Transform lines = Node("Lines").transform;
         script.lineRenderer = Many(3, i => Node("Line" + (i + 1), lines).AddComponent<LineRenderer>());
-        script.progress = Node("Progress", canvas, 0, 480, 800, 40).AddComponent<Image>();
-        script.progress.sprite = Sprite("progress_bar");
-        script.progress.fillAmount = 0;
+        script.progress = ProgressBar(canvas, "Progress");
         script.soundTouch = Clip("touch");
         script.soundAcierto = Clip("hit");
         script.soundFallo = Clip("miss");

@@ -60,6 +60,15 @@ public static partial class Scenes
         return label;
     }
 
+    /// <summary>A game's progress bar at the top of the screen, empty.</summary>
+    public static Image ProgressBar(Transform canvas, string name)
+    {
+        Image bar = Node(name, canvas, 0, 480, 800, 50).AddComponent<Image>();
+        bar.sprite = Sprite("progress_bar");
+        bar.fillAmount = 0;
+        return bar;
+    }
+
     /// <summary>The overlay canvas, a screen-sized root centred on the screen, and the main camera.</summary>
     public static Transform Canvas()
     {
