@@ -117,7 +117,6 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents { get { return size * 0.5f; } }
 
         /// <summary>2D colliders have no depth, so only x and y are compared.</summary>
         public bool Contains(Vector3 point)
