@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -27,29 +28,19 @@ public class MazeCell : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A random side that has no edge yet. Maze only asks while the cell is not fully initialized.
+	/// One of the sides that have no edge yet, picked at random. Maze asks only while one is free.
 	/// </summary>
 	public MazeDirection RandomUninitializedDirection
 	{
 		get
 		{
-			int free = 0;
+			List<MazeDirection> free = new List<MazeDirection>();
 			for (int i = 0; i < edges.Length; i++)
 			{
 				if (edges[i] == null)
-					free++;
+					free.Add((MazeDirection)i);
 			}
-			int skips = Random.Range(0, free);
-			for (int i = 0; i < edges.Length; i++)
-			{
-				if (edges[i] == null)
-				{
-					if (skips == 0)
-						return (MazeDirection)i;
-					skips--;
-				}
-			}
-			throw new System.InvalidOperationException("MazeCell has no uninitialized directions left.");
+			return free[Random.Range(0, free.Count)];
 		}
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Firebase
 {
-    public enum DependencyStatus { Available, UnavailableOther }
+    public enum DependencyStatus { Available }
 
     /// <summary>The check's answer; a continuation runs as soon as it is given, which here is at once.</summary>
     public class DependencyTask

@@ -109,10 +109,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return 0.02f; } }
-        public static float time { get { return (float)Engine.time; } }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
@@ -139,18 +138,12 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
         public static int sleepTimeout;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Handheld, Desktop }
 
     public static class SystemInfo
     {
