@@ -27,6 +27,6 @@ public static partial class Scenes
         game.dontTouch = Node("DontTouch", canvas, 0, 0, Screen.width, Screen.height);
         game.WinLayer = WinLayer(canvas);
         // The overlay takes every tap while it is up.
-        Game.Controls["cup"] = arg => { if (!game.dontTouch.activeSelf) game.onClickCup(Game.Arg(arg)); };
+        Game.Wire("cup", arg => Game.Nth(game.cups, Game.Arg(arg)), arg => { if (!game.dontTouch.activeSelf) game.onClickCup(Game.Arg(arg)); });
     }
 }

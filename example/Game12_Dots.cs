@@ -44,10 +44,6 @@ public static partial class Scenes
         game.btnHelpCollider = help;
         game.lineRenderer = Node("Line").AddComponent<LineRenderer>();
         game.WinLayer = WinLayer(canvas);
-        Game.Controls["help"] = arg =>
-        {
-            if (!game.btnHelp.activeSelf) throw new System.ArgumentException("the help button is hidden");
-            game.activeHelp();
-        };
+        Game.Wire("help", game.btnHelp, arg => game.activeHelp());
     }
 }

@@ -22,7 +22,15 @@ public static partial class Scenes
         memory.soundAcierto = Clip("hit");
         memory.soundFallo = Clip("miss");
         memory.WinLayer = WinLayer(canvas);
-        // card N: 1-based, in the board's order (rows from the first, each left to right)
-        Game.Controls["card"] = arg => memory.board.transform.GetChild(Game.Arg(arg) - 1).Find("Tapa").GetComponent<Button>().onClick.Invoke();
+        // card N: 1-based, in the board's order (rows from the first, each left to right); an open lid
+        // offers nothing to tap.
+        GameObject Lid(string arg)
+        {
+            Transform board = memory.board.transform;
+            int n = Game.Arg(arg);
+            GameObject lid = n >= 1 && n <= board.childCount ? board.GetChild(n - 1).Find("Tapa").gameObject : null;
+            return lid != null && lid.GetComponent<Animator>().state != "AbrirTapa" ? lid : null;
+        }
+        Game.Wire("card", Lid, arg => Lid(arg).GetComponent<Button>().onClick.Invoke());
     }
 }

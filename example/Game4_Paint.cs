@@ -8,11 +8,12 @@ public static partial class Scenes
         Transform canvas = Canvas();
         Node("MobilePaint").AddComponent<unitycoder_MobilePaint.MobilePaint>();
         Game4_Paint paint = Node("Game4_Paint", canvas).AddComponent<Game4_Paint>();
-        Node("Save", canvas, 860, 440, 120, 120).AddComponent<RawImage>().texture = Texture("btn_save");
+        RawImage save = Node("Save", canvas, 860, 440, 120, 120).AddComponent<RawImage>();
+        save.texture = Texture("btn_save");
         paint.loadingLayout = Node("LoadingLayer", canvas);
         Label("Text", paint.loadingLayout.transform, "Saving...");
         paint.loadingLayout.SetActive(false);
         WinLayer(canvas);
-        Game.Controls["save"] = arg => paint.onClickSave();
+        Game.Wire("save", save.gameObject, arg => paint.onClickSave());
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,15 +23,12 @@ public static partial class Scenes
         for (int i = 0; i < 9; i++) Node("" + (i + 1), shapes.touch_list.transform, i % 3 * 300 - 300, 300 - i / 3 * 300, 250, 250).AddComponent<Image>();
         shapes.WinLayer = WinLayer(canvas);
         // shape N (1..9): the slot named N, which the script takes as index N - 1
-        Game.Controls["shape"] = arg => shapes.onClickElement(Slot(shapes.touch_list.transform, arg) - 1);
+        Game.Wire("shape", arg => Slot(shapes.touch_list.transform, arg), arg => shapes.onClickElement(Game.Arg(arg) - 1));
     }
 
-    /// <summary>A button's number 1..9 under parent; only a shown button can be tapped.</summary>
-    static int Slot(Transform parent, string arg)
+    /// <summary>The button named by the control's number under parent, or null.</summary>
+    static GameObject Slot(Transform parent, string arg)
     {
-        int n = Game.Arg(arg);
-        Transform slot = parent.Find("" + n);
-        if (slot == null || !slot.gameObject.activeInHierarchy) throw new ArgumentException("no " + n + " on screen (1..9)");
-        return n;
+        return parent.Find("" + Game.Arg(arg))?.gameObject;
     }
 }

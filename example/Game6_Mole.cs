@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -28,12 +27,7 @@ public static partial class Scenes
             return hole.transform;
         });
         mole.WinLayer = WinLayer(canvas);
-        // mole N (1..9): the hole named N (script index N - 1); only a mole that is up can be hit
-        Game.Controls["mole"] = arg =>
-        {
-            int n = Slot(holes, arg);
-            if (!holes.Find(n + "/topo").gameObject.activeSelf) throw new ArgumentException("no mole up at " + n);
-            mole.onClickTopo(n - 1);
-        };
+        // mole N (1..9): the mole (topo) in the hole named N (script index N - 1), when it is up
+        Game.Wire("mole", arg => holes.Find(Game.Arg(arg) + "/topo")?.gameObject, arg => mole.onClickTopo(Game.Arg(arg) - 1));
     }
 }

@@ -30,12 +30,8 @@ public static partial class Scenes
         game.element_sound.AddComponent<RawImage>().texture = Texture("speaker");
         game.WinLayer = WinLayer(canvas);
         // animal N (1..10): the slot named N, which onClickElement takes as index N - 1
-        Game.Controls["animal"] = arg => game.onClickElement(Game.Arg(arg) - 1);
-        Game.Controls["name"] = arg => game.onClickPlayName();
-        Game.Controls["sound"] = arg =>
-        {
-            if (!game.element_sound.activeSelf) throw new System.ArgumentException("the sound button is hidden");
-            game.onClickPlaySound();
-        };
+        Game.Wire("animal", arg => Slot(game.touch_list.transform, arg), arg => game.onClickElement(Game.Arg(arg) - 1));
+        Game.Wire("name", game.element_text.gameObject, arg => game.onClickPlayName());
+        Game.Wire("sound", game.element_sound, arg => game.onClickPlaySound());
     }
 }

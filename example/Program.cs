@@ -11,8 +11,22 @@ using UnityEngine.UI;
 
 public static class Game
 {
-    /// <summary>What the active scene wires to each control name; the scene's builder fills it.</summary>
-    public static readonly Dictionary<string, Action<string>> Controls = new Dictionary<string, Action<string>>();
+    /// <summary>
+    /// What the active scene wires to each control name: the button that a tap with that argument
+    /// presses (null when it names none), and what the tap does. The scene's builder fills it.
+    /// </summary>
+    public static readonly Dictionary<string, (Func<string, GameObject> button, Action<string> act)> Controls =
+        new Dictionary<string, (Func<string, GameObject> button, Action<string> act)>();
+
+    public static void Wire(string name, GameObject button, Action<string> act) { Controls[name] = (arg => button, act); }
+
+    public static void Wire(string name, Func<string, GameObject> button, Action<string> act) { Controls[name] = (button, act); }
+
+    /// <summary>The button at index in a scene's list, or null when the index names none.</summary>
+    public static GameObject Nth(IList<GameObject> buttons, int index)
+    {
+        return index >= 0 && index < buttons.Count ? buttons[index] : null;
+    }
 
     public static void Main()
     {
@@ -49,9 +63,13 @@ public static class Game
                     return false;
                 case "tap":
                     if (words.Length < 2) throw new ArgumentException("tap needs a control");
-                    if (!Controls.TryGetValue(words[1], out Action<string> control))
+                    if (!Controls.TryGetValue(words[1], out var control))
                         throw new ArgumentException("no control '" + words[1] + "' in " + SceneManager.GetActiveScene().name + "; try: " + string.Join(" ", Controls.Keys));
-                    control(words.Length > 2 ? string.Join(" ", words.Skip(2)) : null);
+                    string arg = words.Length > 2 ? string.Join(" ", words.Skip(2)) : null;
+                    // Unity offers only the buttons that the screen shows.
+                    GameObject button = control.button(arg);
+                    if (button == null || !button.activeInHierarchy) throw new ArgumentException("no " + string.Join(" ", words.Skip(1)) + " on screen");
+                    control.act(arg);
                     Step();
                     break;
                 case "touch":

@@ -127,28 +127,34 @@ public static partial class Scenes
         Label("Consent", helper.GDPRLayer.transform, "May we show personalised ads?");
         helper.GDPRLayer.SetActive(false);
 
-        Game.Controls["game"] = arg => mainMenu.loadGame(Game.Arg(arg));
-        Game.Controls["lang"] = arg => mainMenu.selectLanguageWithSound(Game.Arg(arg));
-        Game.Controls["difficulty"] = arg => mainMenu.openDifficultyScreen(false);
-        Game.Controls["back"] = arg => mainMenu.openDifficultyScreen(true);
-        Game.Controls["level"] = arg => mainMenu.selectDifficulty(Game.Arg(arg));
-        Game.Controls["close"] = arg => mainMenu.closeDifficultyScreen();
-        Game.Controls["parental"] = arg => mainMenu.OnPointerDownParental();
-        Game.Controls["parental-up"] = arg => mainMenu.OnPointerUpParental();
-        Game.Controls["rate-yes"] = arg => mainMenu.openLinkRateAndClose();
-        Game.Controls["rate-no"] = arg => mainMenu.closeRateDialog();
-        Game.Controls["rate"] = arg => helper.openRate();
-        Game.Controls["more"] = arg => helper.openLinkBradevan();
-        Game.Controls["link"] = arg => helper.openLink(arg ?? throw new ArgumentException("link needs a URL"));
-        Game.Controls["share"] = arg => helper.shareGame();
-        Game.Controls["gdpr"] = arg => helper.openGDPRdialog();
-        Game.Controls["gdpr-yes"] = arg => helper.closeGDPRdialog(true);
-        Game.Controls["gdpr-no"] = arg => helper.closeGDPRdialog(false);
+        GameObject[] icons = Many(12, i => games.GetChild(i).gameObject);
+        GameObject[] flags = { mainMenu.btnUsa.gameObject, mainMenu.btnEs.gameObject, mainMenu.btnPt.gameObject };
+        GameObject[] levels = { mainMenu.btnFacil, mainMenu.btnMedio, mainMenu.btnDificil };
+        // game, lang and level N (1..): the N-th button of its row
+        Game.Wire("game", arg => Game.Nth(icons, Game.Arg(arg) - 1), arg => mainMenu.loadGame(Game.Arg(arg)));
+        Game.Wire("lang", arg => Game.Nth(flags, Game.Arg(arg) - 1), arg => mainMenu.selectLanguageWithSound(Game.Arg(arg)));
+        Game.Wire("difficulty", mainMenu.btnDificultad, arg => mainMenu.openDifficultyScreen(false));
+        // The menu's back button opens the same screen with its exit button.
+        Game.Wire("back", menu, arg => mainMenu.openDifficultyScreen(true));
+        Game.Wire("level", arg => Game.Nth(levels, Game.Arg(arg) - 1), arg => mainMenu.selectDifficulty(Game.Arg(arg)));
+        Game.Wire("close", mainMenu.diffultyScreen, arg => mainMenu.closeDifficultyScreen());
+        Game.Wire("parental", parental.gameObject, arg => mainMenu.OnPointerDownParental());
+        Game.Wire("parental-up", parental.gameObject, arg => mainMenu.OnPointerUpParental());
+        Game.Wire("rate-yes", mainMenu.txtRateYes.gameObject, arg => mainMenu.openLinkRateAndClose());
+        Game.Wire("rate-no", mainMenu.txtRateNo.gameObject, arg => mainMenu.closeRateDialog());
+        Game.Wire("rate", helper.txtRate.gameObject, arg => helper.openRate());
+        Game.Wire("more", helper.txtMoreGames.gameObject, arg => helper.openLinkBradevan());
+        Game.Wire("link", menu, arg => helper.openLink(arg ?? throw new ArgumentException("link needs a URL")));
+        Game.Wire("share", helper.txtShare.gameObject, arg => helper.shareGame());
+        Game.Wire("gdpr", menu, arg => helper.openGDPRdialog());
+        Game.Wire("gdpr-yes", helper.GDPRLayer, arg => helper.closeGDPRdialog(true));
+        Game.Wire("gdpr-no", helper.GDPRLayer, arg => helper.closeGDPRdialog(false));
     }
 
     /// <summary>
     /// The win layer that every game scene has: inactive until the game shows it, with WinScript,
-    /// OverlayParticles and its ParticlesPlayer, and the continue / exit / home controls.
+    /// OverlayParticles and its ParticlesPlayer, and the continue / exit controls of its menu; and the
+    /// screen's home button.
     /// </summary>
     public static GameObject WinLayer(Transform canvas)
     {
@@ -165,11 +171,13 @@ public static partial class Scenes
         win.menuExit = Node("MenuExit", layer.transform);
         win.txtContinue = Label("Continue", win.menuExit.transform);
         win.txtExit = Label("Exit", win.menuExit.transform);
-        Label("Home", win.menuExit.transform, "⌂");
         win.menuExit.SetActive(false);
-        Game.Controls["continue"] = arg => win.clickContinue();
-        Game.Controls["exit"] = arg => win.returnToMainMenu();
-        Game.Controls["home"] = arg => win.returnToMainMenu();
+        // The game screen's own home button, shown all through the game (Paint and Piano have no win).
+        Text home = Label("Home", canvas, "⌂");
+        home.transform.localPosition = new Vector3(-860, 440, 0);
+        Game.Wire("continue", win.txtContinue.gameObject, arg => win.clickContinue());
+        Game.Wire("exit", win.txtExit.gameObject, arg => win.returnToMainMenu());
+        Game.Wire("home", home.gameObject, arg => win.returnToMainMenu());
         return layer;
     }
 }

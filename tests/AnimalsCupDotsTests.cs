@@ -20,7 +20,7 @@ public class AnimalsCupDotsTests
             Play.Clear();
             if (round == 0) Play.Run("tap animal " + ((slot + 1) % 10 + 1));
             Play.Run("tap animal " + (slot + 1), "wait 2");
-            Assert.Contains(round == 0 ? "[sound] miss" : "", Play.Log);
+            Assert.Equal(round == 0, Play.Log.Contains("[sound] miss"));
             Assert.Contains(round < 9 ? "[sound] hit" : "[sound] complete", Play.Log);
             Assert.False(list.Find("" + (slot + 1)).gameObject.activeSelf);
         }
@@ -101,7 +101,7 @@ public class AnimalsCupDotsTests
             Play.Run("wait 0.1");
             Assert.Equal(difficulty < 3, dot.color.r != red);
             Assert.False(help.activeSelf);
-            Assert.Equal(difficulty != 2, Play.Log.Contains("help button is hidden"));
+            Assert.Equal(difficulty != 2, Play.Log.Contains("! no help on screen"));
         }
     }
 }

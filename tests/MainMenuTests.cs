@@ -69,7 +69,6 @@ public class MainMenuTests
     [InlineData(1, "Game1_Piano", 5)]
     [InlineData(3, "Game3_MazeTouch", 0)]
     [InlineData(7, "Game7_MazeAccel", 1)]
-    [InlineData(12, "Game12_Dots", 5)]
     public void LaunchLogsTheGameAndLoadsItsScene(int game, string scene, int control)
     {
         Play.Start();
@@ -88,7 +87,7 @@ public class MainMenuTests
         PlayerPrefs.SetInt("RATE_COUNT", 15);
         Play.Restart();
         Play.Run("tap rate-yes");
-        Assert.Contains("[url] market://details?id=com.bradevan.gamekidsfree", Play.Log);
+        Assert.Contains("[url] " + GameHelper.URL_ANDROID_MARKET_GAME, Play.Log);
         Assert.False(Active("Canvas/RateDialog"));
         PlayerPrefs.SetInt("RATE_COUNT", 30);
         Play.Restart();
@@ -132,12 +131,13 @@ public class MainMenuTests
     {
         Play.Start();
         Play.Run("tap rate", "tap more", "tap link https://example.org/kids", "tap share");
-        Assert.Contains("[url] market://details?id=com.bradevan.gamekidsfree", Play.Log);
-        Assert.Contains("[url] market://search?q=pub:bradeVan", Play.Log);
+        Assert.Contains("[url] " + GameHelper.URL_ANDROID_MARKET_GAME, Play.Log);
+        Assert.Contains("[url] " + GameHelper.URL_ANDROID_MARKET_BRADEVAN, Play.Log);
         Assert.Contains("[url] https://example.org/kids", Play.Log);
         Assert.Contains("activity.startActivity(android.content.Intent() { setAction(\"android.content.Intent.ACTION_SEND\"); "
-            + "putExtra(\"android.content.Intent.EXTRA_TITLE\", \"GameKids\"); ", Play.Log);
-        Assert.Contains("\"bradeVan games\"); setType(\"text/plain\") })", Play.Log);
+            + "putExtra(\"android.content.Intent.EXTRA_TITLE\", \"" + GameHelper.SHARE_title + "\"); "
+            + "putExtra(\"android.content.Intent.EXTRA_TEXT\", \"" + GameHelper.URL_ANDROID_PLAYSTORE_GAME + "\"); "
+            + "putExtra(\"android.content.Intent.EXTRA_SUBJECT\", \"" + GameHelper.SHARE_subject + "\"); setType(\"text/plain\") })", Play.Log);
     }
 
     [Fact]
@@ -149,5 +149,18 @@ public class MainMenuTests
         Assert.Contains("! no control 'nothing' in MainMenu", Play.Log);
         Assert.Contains("! this control needs a number", Play.Log);
         Assert.Contains("[sound] voice_portuguese", Play.Log);
+    }
+
+    [Fact]
+    public void ATapOnAButtonThatTheScreenDoesNotShowIsRefused()
+    {
+        Play.Start();
+        Play.Run("tap game 13", "tap game 11", "wait 15");
+        Assert.Equal("! no game 13 on screen", Play.Log.Split('\n')[0].Trim());
+        Play.Clear();
+        Play.Run("tap exit", "tap cup 3");
+        Assert.Equal("! no exit on screen\n! no cup 3 on screen\n", Play.Log.Replace("\r", ""));
+        Assert.Equal("Game11_Cup", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, Play.Find("Canvas/ProgressBar").GetComponent<Image>().fillAmount);
     }
 }

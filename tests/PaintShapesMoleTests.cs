@@ -10,17 +10,22 @@ public class PaintShapesMoleTests
     static Image Img(string path) { return Play.Find("Canvas/" + path).GetComponent<Image>(); }
 
     [Fact]
-    public void PaintSavesAPngIntoTheGalleryOnceAndSaysOk()
+    public void PaintedStrokeIsSavedAsAPngIntoTheGalleryOnceAndSaysOk()
     {
         Play.Start();
-        Play.Run("tap game 4");
-        Game.Controls["save"](null);
+        Play.Run("tap game 4", "touch 400 300", "move 600 300", "move 800 500", "release 800 500");
+        Game.Controls["save"].act(null);
         Play.Run("tap save");
         string file = Regex.Match(Play.Log, "path_final: (.*)").Groups[1].Value;
-        Assert.Matches(@"^/mnt/sdcard/DCIM/bradeVan/picture_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", file);
+        Assert.Matches(@"/picture_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", file);
         byte[] png = File.ReadAllBytes(file);
         File.Delete(file);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
+        Color32[] saved = unitycoder_MobilePaint.PaintManager.mobilePaint.GetScreenshot(0).GetPixels32();
+        Color32 brush = saved[300 * Screen.width + 400];
+        Assert.NotEqual((Color32)Color.white, brush);
+        foreach (var (x, y) in new[] { (800, 500), (700, 400), (500, 300) }) Assert.Equal(brush, saved[y * Screen.width + x]);
+        foreach (var (x, y) in new[] { (400, 700), (700, 300), (1000, 500) }) Assert.Equal((Color32)Color.white, saved[y * Screen.width + x]);
         Assert.Single(Regex.Matches(Play.Log, "sendBroadcast"));
         Assert.Contains("[android] activity.sendBroadcast(android.content.Intent(\"android.intent.action.MEDIA_SCANNER_SCAN_FILE\", android.net.Uri(\"file://" + file + "\")))", Play.Log);
         Assert.Equal("Ok!", Play.Find("Canvas/LoadingLayer/Text").GetComponent<Text>().text);

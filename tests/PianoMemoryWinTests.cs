@@ -32,20 +32,25 @@ public class PianoMemoryWinTests
         Assert.Contains("[sound] hit", Play.Log);
     }
 
+    static void MatchAll(System.Action afterPair)
+    {
+        string[] cards = Cards();
+        for (int i = 0; i < cards.Length; i++)
+            if (Partner(cards, i) > i)
+            {
+                Play.Run("tap card " + (i + 1), "tap card " + (Partner(cards, i) + 1), "wait 1.2");
+                afterPair();
+            }
+    }
+
     [Fact]
     public void WinLayerAfterAllPairsThenContinueAndExit()
     {
         Play.Start(language: 2);
         Play.Run("tap game 2");
         GameObject layer = Play.Find("Canvas/WinLayer");
-        string[] cards = Cards();
         int found = 0;
-        for (int i = 0; i < cards.Length; i++)
-        {
-            int j = Partner(cards, i);
-            if (j > i) Play.Run("tap card " + (i + 1), "tap card " + (j + 1), "wait 1.2");
-            if (j > i) Assert.Equal(++found == 4, layer.activeSelf);
-        }
+        MatchAll(() => Assert.Equal(++found == 4, layer.activeSelf));
         Assert.Contains("[sound] win", Play.Log);
         Assert.Equal("¡BIEN HECHO!", Play.Find("Canvas/WinLayer/TextWin").GetComponent<Text>().text);
         Assert.Equal("Continuar", Play.Find("Canvas/WinLayer/MenuExit/Continue").GetComponent<Text>().text);
@@ -65,7 +70,8 @@ public class PianoMemoryWinTests
         Assert.EndsWith("[scene] Game2_Memory", Play.Log.Trim());
         Assert.False(Play.Find("Canvas/WinLayer").activeSelf);
         Assert.Equal(8, Cards().Length);
-        Play.Run("tap exit");
+        MatchAll(() => { });
+        Play.Run("wait 5.1", "tap exit");
         Assert.Contains("[scene] MainMenu", Play.Log);
     }
 
