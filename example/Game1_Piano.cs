@@ -41,7 +41,7 @@ public static partial class Scenes
         sounds.soundTouch = Clip("touch");
         WinLayer(canvas);
         // sound N (1..9) plays clip N of the mode; mode N is 1 or 2
-        Game.Wire("sound", arg => Game.Nth(Many(9, i => sounds.soundButtons[i].gameObject), Game.Arg(arg) - 1), arg => sounds.playSound(Game.Arg(arg) - 1));
-        Game.Wire("mode", arg => Game.Nth(Many(2, i => sounds.modeButtons[i].gameObject), Game.Arg(arg) - 1), arg => sounds.changeMode(Game.Arg(arg)));
+        Game.Wire("sound", arg => Game.Nth(Many(sounds.soundButtons.Length, i => sounds.soundButtons[i].gameObject), Game.Arg(arg) - 1), arg => sounds.playSound(Game.Arg(arg) - 1));
+        Game.Wire("mode", arg => Game.Nth(Many(sounds.modeButtons.Length, i => sounds.modeButtons[i].gameObject), Game.Arg(arg) - 1), arg => sounds.changeMode(Game.Arg(arg)));
     }
 }
