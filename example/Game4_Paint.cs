@@ -14,6 +14,7 @@ public static partial class Scenes
         Label("Text", paint.loadingLayout.transform, "Saving...");
         paint.loadingLayout.SetActive(false);
         WinLayer(canvas);
-        Game.Wire("save", save.gameObject, arg => paint.onClickSave());
+        // While the saving layer shows, it covers the screen and the save button under it.
+        Game.Wire("save", arg => paint.loadingLayout.activeSelf ? null : save.gameObject, arg => paint.onClickSave());
     }
 }

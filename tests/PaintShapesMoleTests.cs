@@ -15,7 +15,9 @@ public class PaintShapesMoleTests
         Play.Start();
         Play.Run("tap game 4", "touch 400 300", "move 600 300", "move 800 500", "release 800 500");
         Game.Controls["save"].act(null);
-        Play.Run("tap save");
+        Game.Controls["save"].act(null);
+        Play.Run("tap save", "wait 0.02");
+        Assert.Contains("! no save on screen", Play.Log);
         string file = Regex.Match(Play.Log, "path_final: (.*)").Groups[1].Value;
         Assert.Matches(@"/picture_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.png$", file);
         byte[] png = File.ReadAllBytes(file);
