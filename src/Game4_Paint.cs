@@ -39,11 +39,17 @@ public class Game4_Paint : MonoBehaviour {
 		yield return new WaitForEndOfFrame ();
 
 		string path_final = "prova.png";
-		byte[] bytes = this.mobilePaint.GetScreenshot (paintMode).EncodeToPNG ();
+		try {
+			byte[] bytes = this.mobilePaint.GetScreenshot (paintMode).EncodeToPNG ();
 		
-		print ("Path:" + path_final);
+			print ("Path:" + path_final);
 
-		File.WriteAllBytes (path_final, bytes);
+			File.WriteAllBytes (path_final, bytes);
+		} catch (System.Exception) {
+			IS_SAVING_PHOTO = false;
+			finishLoadingLayout ();
+			throw;
+		}
 
 		IS_SAVING_PHOTO = false;
 		this.loadingLayout.transform.GetChild (0).GetComponent<Text> ().text = "Ok!";
@@ -54,50 +60,57 @@ public class Game4_Paint : MonoBehaviour {
         // Waits for the end of the frame so the screenshot includes everything drawn this frame.
         yield return new WaitForEndOfFrame();
 
-        byte[] bytes = this.mobilePaint.GetScreenshot(paintMode).EncodeToPNG();
-		string picturePath = "";  
+		// A failed save ends the saving state and hides the loading layer, so saving works again.
+		try {
+            byte[] bytes = this.mobilePaint.GetScreenshot(paintMode).EncodeToPNG();
+			string picturePath = "";  
 
-		picturePath = getPhotoDirectory();
-		print ("Path:" + picturePath);
-		if (!Directory.Exists (picturePath)) {
-			//si el dirctorio no existe, lo creo. (sólo la primera vez)
-			print ("Create");
-			Directory.CreateDirectory (picturePath);
-		}
-		//ruta donde se guarda 
-
-
-		picturePath = picturePath + getPhotoName();  
-		print ("Path:" + picturePath);
-			
-		File.WriteAllBytes(picturePath, bytes); 
-						
-		string path_final = "/mnt/sdcard/DCIM/bradeVan/";
-		if(File.Exists (picturePath)){
-			if(!Directory.Exists(path_final)){
-				print("Create path_final");
-				Directory.CreateDirectory(path_final);
+			picturePath = getPhotoDirectory();
+			print ("Path:" + picturePath);
+			if (!Directory.Exists (picturePath)) {
+				//si el dirctorio no existe, lo creo. (sólo la primera vez)
+				print ("Create");
+				Directory.CreateDirectory (picturePath);
 			}
-				
-			// getPhotoName is called again here; if the second has changed, the moved file gets a
-			// slightly different name than the temporary one.
-			path_final = path_final + getPhotoName(); 
-			print("MovePhoto");
-			print("picturePath: " + picturePath);
-			print("path_final: " + path_final);
-			File.Move(picturePath, path_final);
-		}else{
-			print ("No Existe la imagen");
-		}
+			//ruta donde se guarda 
 
-		AndroidJavaClass classPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
-		AndroidJavaObject objActivity = classPlayer.GetStatic<AndroidJavaObject>("currentActivity"); 
-		//parse the newly created or changed file into android 
-		AndroidJavaClass classUri = new AndroidJavaClass("android.net.Uri"); 
-		// The media scanner broadcast makes the moved picture show up in the Android gallery.
-		AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent", new object[2]{"android.intent.action.MEDIA_SCANNER_SCAN_FILE", 
-			classUri.CallStatic<AndroidJavaObject>("parse", "file://" + path_final)}); 
-		objActivity.Call ("sendBroadcast", objIntent);
+
+			picturePath = picturePath + getPhotoName();  
+			print ("Path:" + picturePath);
+			
+			File.WriteAllBytes(picturePath, bytes); 
+						
+			string path_final = "/mnt/sdcard/DCIM/bradeVan/";
+			if(File.Exists (picturePath)){
+				if(!Directory.Exists(path_final)){
+					print("Create path_final");
+					Directory.CreateDirectory(path_final);
+				}
+				
+				// getPhotoName is called again here; if the second has changed, the moved file gets a
+				// slightly different name than the temporary one.
+				path_final = path_final + getPhotoName(); 
+				print("MovePhoto");
+				print("picturePath: " + picturePath);
+				print("path_final: " + path_final);
+				File.Move(picturePath, path_final);
+			}else{
+				print ("No Existe la imagen");
+			}
+
+			AndroidJavaClass classPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"); 
+			AndroidJavaObject objActivity = classPlayer.GetStatic<AndroidJavaObject>("currentActivity"); 
+			//parse the newly created or changed file into android 
+			AndroidJavaClass classUri = new AndroidJavaClass("android.net.Uri"); 
+			// The media scanner broadcast makes the moved picture show up in the Android gallery.
+			AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent", new object[2]{"android.intent.action.MEDIA_SCANNER_SCAN_FILE", 
+				classUri.CallStatic<AndroidJavaObject>("parse", "file://" + path_final)}); 
+			objActivity.Call ("sendBroadcast", objIntent);
+		} catch (System.Exception) {
+			IS_SAVING_PHOTO = false;
+			finishLoadingLayout ();
+			throw;
+		}
 
 		IS_SAVING_PHOTO = false;
 		this.loadingLayout.transform.GetChild (0).GetComponent<Text> ().text = "Ok!";

@@ -30,11 +30,14 @@ public class Game6_Mole : MonoBehaviour {
     public void loadTopo() {
         bool found = false;
         int index = 0;
+        int tried = 0;
 
-        // Loops until it finds a hole with no visible mole, so it never ends if all nine are busy.
-        while(!found){
+        // Tries random holes until one has no visible mole; once all nine were tried and busy, no
+        // mole shows this time.
+        while(!found && tried != (1 << this.NUM_TOPOS) - 1){
 
             index = Random.Range(0, this.NUM_TOPOS);
+            tried |= 1 << index;
             bool isActiveTopo = topos[index].Find("topo").gameObject.activeSelf;
             bool isActiveTopoTouch = topos[index].Find("topotouch").gameObject.activeSelf;
             bool isActiveTopoFora = topos[index].Find("topofora").gameObject.activeSelf;

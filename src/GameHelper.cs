@@ -105,6 +105,11 @@ public class GameHelper : MonoBehaviour {
 
         print("*** RequestInterstitial");
         string adUnitId = "YOUR_AD_UNIT_ID";
+        // The ad that this one replaces is released first.
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
         AdRequest request = new AdRequest.Builder()
                 .AddTestDevice(AdRequest.TestDeviceSimulator)             // Simulator.
@@ -131,8 +136,8 @@ public class GameHelper : MonoBehaviour {
 
     public static void ShowIntestitial() {
         print("*** ShowIntestitial");
-        // The first call only starts a load. Later calls show the ad if it is ready and then
-        // always load a new one.
+        // The first call only starts a load. Later calls show the ad if it is ready, or else load
+        // a new one; a shown ad stays until the next request (the next win screen) replaces it.
         if (interstitial == null)
         {
             RequestInterstitial();
@@ -143,6 +148,7 @@ public class GameHelper : MonoBehaviour {
         if (interstitial.IsLoaded())
         {
             interstitial.Show();
+            return;
         }
 
         RequestInterstitial();

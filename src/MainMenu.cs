@@ -322,9 +322,15 @@ public class MainMenu : MonoBehaviour
 	}
 	public void OnPointerUpParental(){
 
-		// Releasing stops the fill in Update and opens the parental scene.
+		// Releasing stops the fill in Update and empties it; the parental scene opens only after a
+		// hold of parentalTimeToOpen seconds.
 		parentalTouch = false;
 		audioSrc.PlayOneShot (soundTouch);
+		if (timeParentalTouch < parentalTimeToOpen) {
+			timeParentalTouch = 0;
+			parentalImage.fillAmount = 0;
+			return;
+		}
 		sendAnalyticsMsg ("Kids_parentalScreen");
 		SceneManager.LoadScene("ParentalScreen");
 

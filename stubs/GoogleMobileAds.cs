@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK (not Google's code): no ads are served; initialising,
-// each interstitial request (with its extras) and each show are written to the log, and a
+// each interstitial request (with its extras), show and destroy are written to the log, and a
 // requested ad counts as loaded.
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,6 +50,8 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() { return loaded; }
 
         public void Show() { Host.Write("[ads] show interstitial " + adUnitId); }
+
+        public void Destroy() { Host.Write("[ads] destroy interstitial " + adUnitId); }
     }
 
     public class RewardBasedVideoAd { }

@@ -98,12 +98,20 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void ParentalGateFillsWhileHeldAndOpensOnRelease()
+    public void ParentalGateOpensOnReleaseOnlyAfterAFullHold()
     {
         Play.Start();
         Play.Run("tap parental", "wait 1.23");
-        Assert.Equal(0.5f, Play.Find("Canvas/Parental").GetComponent<Image>().fillAmount, 2);
+        Image fill = Play.Find("Canvas/Parental").GetComponent<Image>();
+        Assert.Equal(0.5f, fill.fillAmount, 2);
+        Play.Run("tap parental-up", "wait 0.1");
+        Assert.Equal(0, fill.fillAmount);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Play.Run("tap parental", "wait 2.4");
+        Assert.InRange(fill.fillAmount, 0.95f, 0.99f);
         Play.Run("tap parental-up");
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Play.Run("tap parental", "wait 2.5", "tap parental-up");
         Assert.Contains("[analytics] Kids_parentalScreen", Play.Log);
         Assert.Equal("ParentalScreen", SceneManager.GetActiveScene().name);
     }

@@ -35,6 +35,17 @@ public class PaintShapesMoleTests
         Assert.True(Play.Find("Canvas/LoadingLayer").activeSelf);
         Play.Run("wait 0.2");
         Assert.False(Play.Find("Canvas/LoadingLayer").activeSelf);
+        // A save whose picture name is taken fails, hides the loading layer, and the next save works.
+        string[] taken = Enumerable.Range(0, 3).Select(s => Path.GetDirectoryName(file) + "/picture_" + System.DateTime.Now.AddSeconds(s).ToString("yyyy-MM-dd_HH-mm-ss") + ".png").ToArray();
+        foreach (string name in taken) File.WriteAllBytes(name, new byte[0]);
+        Play.Clear();
+        Play.Run("tap save", "wait 0.02");
+        foreach (string name in taken.Append(Regex.Match(Play.Log, "picturePath: (.*)").Groups[1].Value)) File.Delete(name);
+        Assert.Contains("[error] IOException", Play.Log);
+        Assert.False(Play.Find("Canvas/LoadingLayer").activeSelf);
+        Play.Run("tap save", "wait 0.02");
+        File.Delete(Regex.Matches(Play.Log, "path_final: (.*)").Last().Groups[1].Value);
+        Assert.Single(Regex.Matches(Play.Log, "sendBroadcast"));
     }
 
     [Fact]
@@ -99,5 +110,8 @@ public class PaintShapesMoleTests
         Play.Clear();
         Play.Run("wait 3");
         Assert.DoesNotContain("mole_up", Play.Log);
+        // With a mole in each of the nine holes, the next spawn is skipped instead of searching on.
+        for (int hole = 1; hole <= 9; hole++) Play.Find("Canvas/Holes/" + hole + "/topofora").SetActive(true);
+        Assert.True(System.Threading.Tasks.Task.Run(() => Play.Run("wait 2.1")).Wait(10000), "loadTopo found no free hole and went on searching");
     }
 }

@@ -67,10 +67,13 @@ public class PianoMemoryWinTests
         Play.Clear();
         Play.Run("tap continue");
         Assert.Contains("[ads] show interstitial", Play.Log);
+        Assert.DoesNotContain("[ads] request", Play.Log);
         Assert.EndsWith("[scene] Game2_Memory", Play.Log.Trim());
         Assert.False(Play.Find("Canvas/WinLayer").activeSelf);
         Assert.Equal(8, Cards().Length);
         MatchAll(() => { });
+        // The next win screen's request releases the ad that was shown.
+        Assert.Contains("[ads] destroy interstitial YOUR_AD_UNIT_ID\n[ads] request interstitial", Play.Log);
         Play.Run("wait 5.1", "tap exit");
         Assert.Contains("[scene] MainMenu", Play.Log);
     }
