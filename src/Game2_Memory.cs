@@ -108,7 +108,7 @@ public class Game2_Memory : MonoBehaviour {
 		for (int i = 0; i < this.ROWS; i++) {
 			for (int j = 0; j < this.COLS; j++) {
 				Vector3 pos = new Vector3 (j * (cardSize + margin) + initX, i * (cardSize + margin) + initY, 0);
-				GameObject cardObject = (GameObject)Instantiate (this.prefabCarta, pos, Quaternion.identity);
+				GameObject cardObject = Instantiate (this.prefabCarta, pos, Quaternion.identity);
                 cardObject.transform.SetParent(board.transform);
                 cardObject.transform.localScale = new Vector3(1, 1, 1);
                 cardObject.transform.localPosition = pos;

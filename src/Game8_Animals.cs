@@ -240,7 +240,7 @@ public class Game8_Animals : MonoBehaviour
         }
         // Name clips are indexed by animal, so all three language arrays need 51 entries in name
         // order.
-        int num = (int)array_random[_CURRENT_ELEMENT];
+        int num = array_random[_CURRENT_ELEMENT];
 
         audioSrc.Stop();
 
@@ -267,7 +267,7 @@ public class Game8_Animals : MonoBehaviour
         {
             return;
         }
-        int num = (int)array_random[_CURRENT_ELEMENT];
+        int num = array_random[_CURRENT_ELEMENT];
         // An animal without a sound falls back to its spoken name.
         if (_animals_with_sound[num])
         {

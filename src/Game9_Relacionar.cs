@@ -86,7 +86,7 @@ public class Game9_Relacionar : MonoBehaviour {
 
 		//inicializar
 		//playerPrefs con el nivel a jugar
-		LEVEL = PlayerPrefs.GetInt ("" + BASE_GAME_NAME, (int) 1);
+		LEVEL = PlayerPrefs.GetInt (BASE_GAME_NAME, 1);
 
 		//METODOS DE INICIO
 
@@ -271,7 +271,7 @@ public class Game9_Relacionar : MonoBehaviour {
 
             //change level
             LEVEL = (LEVEL + 1) % TOTAL_LEVELS_UNIR;
-			PlayerPrefs.SetInt (""+ BASE_GAME_NAME, LEVEL);
+			PlayerPrefs.SetInt (BASE_GAME_NAME, LEVEL);
 
 			if (progress.fillAmount >= 1.0f) {
 				StartCoroutine("openWinLayer",2f);

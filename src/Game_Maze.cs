@@ -63,11 +63,11 @@ public class Game_Maze : MonoBehaviour
         if( GameHelper.DIFICULTAD == 1 ) height 	= 5;
         else if( GameHelper.DIFICULTAD == 2 ) height 	= 7;
         else if( GameHelper.DIFICULTAD == 3 ) height 	= 11;
-        width	= (int)( (float)height * screenRatio );
+        width	= (int)( height * screenRatio );
         float screen_height_px	= 570;
-        sizeCell				= (float) screen_height_px / height;
-        float personalized_width	= (float) sizeCell * width ;
-        float personalized_height	= (float) sizeCell * height ;
+        sizeCell				= screen_height_px / height;
+        float personalized_width	= sizeCell * width ;
+        float personalized_height	= sizeCell * height ;
         // The grid places children in the order CreateMazeField adds them, so this count and the
         // row-by-row loop below together decide where each cell lands.
         board.GetComponent<GridLayoutGroup>().constraintCount 	= height;
@@ -157,7 +157,7 @@ public class Game_Maze : MonoBehaviour
 	void CreateMazeField( int[] arrayPareds, int i , int j )
 	{
 		// SetParent keeps world scale by default, so localScale is reset to fit the canvas.
-		GameObject newField2d 								= (GameObject)Instantiate( field2d , new Vector3(0,0,0) , Quaternion.identity );    
+		GameObject newField2d 								= Instantiate( field2d , new Vector3(0,0,0) , Quaternion.identity );    
         newField2d.transform.SetParent(board.transform);    
         newField2d.transform.localScale   					= new Vector3( 1, 1, 1);
 

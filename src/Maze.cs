@@ -124,7 +124,7 @@ public class Maze : MonoBehaviour {
 	
 	private MazeCell CreateCell (IntVector2 coordinates) 
 	{
-		MazeCell newCell 							= Instantiate(cellPrefab) as MazeCell;
+		MazeCell newCell 							= Instantiate(cellPrefab);
 		cells[coordinates.x, coordinates.z] 		= newCell;
 		newCell.coordinates 						= coordinates;
 		newCell.name 								= "Maze Cell " + coordinates.x + ", " + coordinates.z;
@@ -140,19 +140,19 @@ public class Maze : MonoBehaviour {
 	/// </summary>
 	private void CreatePassage (MazeCell cell, MazeCell otherCell, MazeDirection direction) 
 	{
-		MazePassage passage 		= Instantiate( passagePrefab ) as MazePassage;
+		MazePassage passage 		= Instantiate( passagePrefab );
 		passage.Initialize(cell, otherCell, direction);
-		passage 					= Instantiate( passagePrefab ) as MazePassage;
+		passage 					= Instantiate( passagePrefab );
 		passage.Initialize(otherCell, cell, direction.GetOpposite());
 	}
 	
 	private void CreateWall (MazeCell cell, MazeCell otherCell, MazeDirection direction) 
 	{
-		MazeWall wall 				= Instantiate(wallPrefab) as MazeWall;
+		MazeWall wall 				= Instantiate(wallPrefab);
 		wall.Initialize(cell, otherCell, direction);
 		if ( otherCell != null ) 
 		{
-			wall 					= Instantiate(wallPrefab) as MazeWall;
+			wall 					= Instantiate(wallPrefab);
 			wall.Initialize( otherCell, cell, direction.GetOpposite());
 		}
 	}
