@@ -320,11 +320,11 @@ public class Game10_Cloud: MonoBehaviour {
                 else {
                     audioSrc.PlayOneShot(soundFallo, 0.5f);
 
-                    float a = clouds[POS_PIEZA_ACTUAL].localPosition.y;
-                    float b = pos_y_init[POS_PIEZA_ACTUAL];
+                    float fromY = clouds[POS_PIEZA_ACTUAL].localPosition.y;
+                    float toY = pos_y_init[POS_PIEZA_ACTUAL];
                     // Only y is tweened back to the saved lane. x stays where the cloud was
                     // dropped, and the cloud keeps drifting from there.
-                    Tween.PositionY(clouds[POS_PIEZA_ACTUAL], Tween.TweenStyle.Linear, a, b, 500).SetUseRectTransform(true);
+                    Tween.PositionY(clouds[POS_PIEZA_ACTUAL], Tween.TweenStyle.Linear, fromY, toY, 500).SetUseRectTransform(true);
                 }
                 POS_PIEZA_ACTUAL = -1;
                 return;

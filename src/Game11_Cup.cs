@@ -154,14 +154,9 @@ public class Game11_Cup : MonoBehaviour
 		for (int i = 0; i < cupsOrder.Length; i++) 
 		{
 			RectTransform rectColumn = cups [i].GetComponent<RectTransform> ();
-			float finalPosX = positions [cupsOrderAnterior[i]];
-			float newPosY = positions [cupsOrder[i]];
-			int resta = Mathf.Abs(cupsOrder[i] - cupsOrderAnterior [i]);
-			if (resta == 0) 
-			{
-				resta = 1;
-			}
-			Tween.PositionX (rectColumn, Tween.TweenStyle.Linear, finalPosX, newPosY, TEMPS, false, Tween.LoopType.None).SetUseRectTransform (true);
+			float startPosX = positions [cupsOrderAnterior[i]];
+			float newPosX = positions [cupsOrder[i]];
+			Tween.PositionX (rectColumn, Tween.TweenStyle.Linear, startPosX, newPosX, TEMPS, false, Tween.LoopType.None).SetUseRectTransform (true);
 			// This slot becomes the start of the next move.
 			cupsOrderAnterior [i] = cupsOrder [i];
 		}

@@ -105,14 +105,14 @@ public class Game12_Dots : MonoBehaviour
 
 	public void checkTouch (object[] eventData)
 	{
-		CircleCollider2D child2 = zona_crear_puntos.transform.GetChild (NEXT_POINT).GetComponent<CircleCollider2D> ();	
+		CircleCollider2D nextDot = zona_crear_puntos.transform.GetChild (NEXT_POINT).GetComponent<CircleCollider2D> ();	
 		// eventData[0] is read as a screen-space Vector2. Touches on the help button neither hit a
 		// dot nor drag the line.
 		if (btnHelpCollider.bounds.Contains ((Vector2)eventData [0]))
 		{			
 			return;
 		}
-		else if (child2.bounds.Contains ((Vector2)eventData [0]))
+		else if (nextDot.bounds.Contains ((Vector2)eventData [0]))
 		{			
 			audioSrc.PlayOneShot(arraySonidoNumeros[NEXT_POINT]);
 			zona_crear_puntos.transform.GetChild (NEXT_POINT).GetComponent<RawImage> ().color = new Color (1f, 1f, 1f, 0f);

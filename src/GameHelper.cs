@@ -49,12 +49,12 @@ public class GameHelper : MonoBehaviour {
 
         // Stored consent: 1 accepted, 0 refused, 2 or missing means not asked yet. In that case
         // ads are still treated as accepted and the dialog is shown.
-        int az = PlayerPrefs.GetInt("GDPR_ACCEPTED", 2);
-        if (az == 1)
+        int storedConsent = PlayerPrefs.GetInt("GDPR_ACCEPTED", 2);
+        if (storedConsent == 1)
         {
             GameHelper.GDPR_ACCEPTED = true;
         }
-        else if (az == 2)
+        else if (storedConsent == 2)
         {
             GameHelper.GDPR_ACCEPTED = true;
             GDPRLayer.SetActive(true);
@@ -63,7 +63,7 @@ public class GameHelper : MonoBehaviour {
         {
             GameHelper.GDPR_ACCEPTED = false;
         }
-        print("GDPR_ACCEPTED " +az);
+        print("GDPR_ACCEPTED " +storedConsent);
         print("BOOL GDPR_ACCEPTED " + GDPR_ACCEPTED);
 
     }
@@ -88,12 +88,12 @@ public class GameHelper : MonoBehaviour {
 
     public static void RequestInterstitial() {
         
-        int az = PlayerPrefs.GetInt("GDPR_ACCEPTED", 2);
-        if (az == 1)
+        int storedConsent = PlayerPrefs.GetInt("GDPR_ACCEPTED", 2);
+        if (storedConsent == 1)
         {
             GameHelper.GDPR_ACCEPTED = true;
         }
-        else if (az == 2)
+        else if (storedConsent == 2)
         {
             GameHelper.GDPR_ACCEPTED = true;
             

@@ -203,26 +203,25 @@ public class Game_Maze : MonoBehaviour
 
     void CreateInOut()
 	{
-		// Both are row indices in 0..height-1. The entrance uses targetX and the exit uses
-		// targetY.
-		int targetX 		= Random.Range( 0, height );
-		int targetY 		= Random.Range( 0, height );
+		// Both are row indices in 0..height-1, one for the entrance and one for the exit.
+		int rowIn 		= Random.Range( 0, height );
+		int rowOut 		= Random.Range( 0, height );
 
 		// This puts the entrance in the leftmost column and the exit in the rightmost. Example:
 		// width 12 and sizeCell 81.43 give IN x = -529.3+10+81.43 ≈ -437.9 and OUT x ≈ 437.9.
 		float posX 			= ( sizeCell * ( width  / 2 + 1 ) );
 		if( width % 2 == 0 )	posX 	= ( sizeCell * ( width  / 2 + 0.5f ) );
 		// Row 0 is the top. For height 7, row 0 gives y = 3*sizeCell.
-		float posY 			= -( sizeCell * ( targetX - (height / 2) ) );
-		if( height % 2 == 0 ) 	posY 	= -( sizeCell * ( targetX - (height / 2) + 0.5f ) );
+		float posY 			= -( sizeCell * ( rowIn - (height / 2) ) );
+		if( height % 2 == 0 ) 	posY 	= -( sizeCell * ( rowIn - (height / 2) + 0.5f ) );
 		
         IN.GetComponent<RectTransform>().sizeDelta = new Vector2( sizeCell-10 , sizeCell-10 );
 		IN.GetComponent<RectTransform>().localPosition = new Vector2( -posX+10+sizeCell , posY );
 
 		posX 				= ( sizeCell * ( width  / 2 ) );
 		if( width % 2 == 0 )	posX 	= ( sizeCell * ( width  / 2 - 0.5f ) );
-		posY 				= -( sizeCell * ( targetY - (height / 2) ) );
-		if( height % 2 == 0 ) 	posY 	= -( sizeCell * ( targetY - (height / 2) + 0.5f ) );
+		posY 				= -( sizeCell * ( rowOut - (height / 2) ) );
+		if( height % 2 == 0 ) 	posY 	= -( sizeCell * ( rowOut - (height / 2) + 0.5f ) );
 		
         OUT.GetComponent<RectTransform>().sizeDelta = new Vector2( sizeCell-10 , sizeCell-10 );
 		OUT.GetComponent<RectTransform>().localPosition = new Vector2( posX-10 , posY );
@@ -232,9 +231,9 @@ public class Game_Maze : MonoBehaviour
         gameObject.GetComponent<BoxCollider2D>().offset = new Vector2( (posX+10) , posY );
 
         // Example: sizeCell 81.43 gives a diameter of about 67.86 and a radius of about 33.93.
-        float ballSIze 		= (sizeCell-10) * 0.95f;
-		ball.GetComponent<RectTransform>().sizeDelta 	= new Vector2( ballSIze , ballSIze );
-		ball.GetComponent<CircleCollider2D>().radius 	= ballSIze / 2;
+        float ballSize 		= (sizeCell-10) * 0.95f;
+		ball.GetComponent<RectTransform>().sizeDelta 	= new Vector2( ballSize , ballSize );
+		ball.GetComponent<CircleCollider2D>().radius 	= ballSize / 2;
 
 		ball.GetComponent<RectTransform>().localPosition= IN.GetComponent<RectTransform>().localPosition;
 		// The joint target is in world space, hence position rather than localPosition.

@@ -133,7 +133,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static int Abs(int value) { return Math.Abs(value); }
         public static float Clamp01(float value) { return Math.Clamp(value, 0f, 1f); }
     }
 
