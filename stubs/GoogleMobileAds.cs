@@ -49,7 +49,7 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
-        public void Show() { Host.Write("[ads] show interstitial " + adUnitId); }
+        public void Show() { Host.Write("[ads] show interstitial " + adUnitId); loaded = false; }
 
         public void Destroy() { Host.Write("[ads] destroy interstitial " + adUnitId); }
     }

@@ -71,8 +71,12 @@ public class PianoMemoryWinTests
         Assert.EndsWith("[scene] Game2_Memory", Play.Log.Trim());
         Assert.False(Play.Find("Canvas/WinLayer").activeSelf);
         Assert.Equal(8, Cards().Length);
+        // A shown ad is spent, so the next call replaces it.
+        Play.Clear();
+        GameHelper.ShowIntestitial();
+        Assert.Contains("[ads] destroy interstitial YOUR_AD_UNIT_ID\n[ads] request interstitial", Play.Log);
         MatchAll(() => { });
-        // The next win screen's request releases the ad that was shown.
+        // The next win screen's request releases the ad loaded before it.
         Assert.Contains("[ads] destroy interstitial YOUR_AD_UNIT_ID\n[ads] request interstitial", Play.Log);
         Play.Run("wait 5.1", "tap exit");
         Assert.Contains("[scene] MainMenu", Play.Log);
