@@ -75,6 +75,7 @@ public class PianoMemoryWinTests
         Play.Clear();
         GameHelper.ShowIntestitial();
         Assert.Contains("[ads] destroy interstitial YOUR_AD_UNIT_ID\n[ads] request interstitial", Play.Log);
+        Play.Clear();
         MatchAll(() => { });
         // The next win screen's request releases the ad loaded before it.
         Assert.Contains("[ads] destroy interstitial YOUR_AD_UNIT_ID\n[ads] request interstitial", Play.Log);
